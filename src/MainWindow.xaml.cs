@@ -116,7 +116,7 @@ public partial class MainWindow
     int n = indexes.Length - 1;
     while (n >= 0)
     {
-      int i = Rand.Next(0, n); // random integer in range [0,rest_without_last)
+      int i = Rand.Next(0, n + 1); // random integer in range [0,n], the whole pool
       int index = indexes[i];  // random element for indexes
       string selected = source[index];
       // Moving the last pool entry into the used slot keeps the pool contiguous, so each position
