@@ -69,23 +69,31 @@ public partial class MainWindow
 
   private void Read(string path)
   {
-    // Clearing first makes a new file replace the old lines. If opening fails, the list is left
-    // empty while the ListBox keeps its previous items.
+    // Clearing first makes a new file replace the old lines. If opening fails, a message says why,
+    // and the list is left empty while the ListBox keeps its previous items.
     this._lines.Clear();
-    using (var reader = new StreamReader(path))
+    try
     {
-      string line = reader.ReadLine();
-      while (line != null)
+      using (var reader = new StreamReader(path))
       {
-        // Trimming first makes whitespace-only lines count as blank, so they are skipped.
-        line = line.Trim();
-        if (line.Length > 0)
+        string line = reader.ReadLine();
+        while (line != null)
         {
-          this._lines.Add(line);
-        }
-        line = reader.ReadLine();
+          // Trimming first makes whitespace-only lines count as blank, so they are skipped.
+          line = line.Trim();
+          if (line.Length > 0)
+          {
+            this._lines.Add(line);
+          }
+          line = reader.ReadLine();
 
+        }
       }
+    }
+    catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+    {
+      MessageBox.Show(this, ex.Message);
+      return;
     }
 
     this.Show(this._lines);
